@@ -1,0 +1,7 @@
+namespace Velvero {
+    public enum xNetworkState {
+        Idle = 0,
+        Requesting,
+        Timeout
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Velvero {
+    // Base of the server's reply rows.
+    [Serializable]
+    public class xRemoteResult {
+    }
+}

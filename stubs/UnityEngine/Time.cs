@@ -1,0 +1,6 @@
+// Stand-in of the Unity engine (a host that is not rebuilt): only the members the project calls.
+namespace UnityEngine {
+    public static class Time {
+        public static float time { get { return (float)StandIn.Now; } }
+    }
+}

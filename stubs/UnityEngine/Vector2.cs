@@ -1,0 +1,6 @@
+// Stand-in of the Unity engine (a host that is not rebuilt): only the members the project calls.
+namespace UnityEngine {
+    public struct Vector2 {
+        public static readonly Vector2 zero = new Vector2();
+    }
+}
