@@ -322,17 +322,12 @@ namespace Velvero {
                 if(Application.isEditor || this.Component == null) {
                     int index = 0;
                     Component[] Components =  this.Target.GetComponents<Component>();
-                    // ComponentNameIndex counts components of the named type only while they sit
-                    // next to each other, because any other type resets the count to 0. With
-                    // components A, B, A, a ComponentNameIndex of 1 matches nothing, since each A
-                    // is counted as index 0.
+                    // ComponentNameIndex counts the components of the named type only.
                     foreach(Component Component in Components) {
                         if(Component.GetType().Name == this.ComponentName) {
                             if(index == this.ComponentNameIndex)
                                 this.Component = Component;
                             index++;
-                        } else {
-                            index = 0;
                         }
                     }
                 }
@@ -343,9 +338,9 @@ namespace Velvero {
                 }
             }
 
-            // The cache is keyed by the short type name only, so two types in different namespaces
-            // that share a name share one member list, and the first one looked up wins.
-            string key = Type.Name;
+            // The cache is keyed by the full type name, so types of one short name in different
+            // namespaces keep their own member lists.
+            string key = Type.FullName;
             if(MemberCache.ContainsKey(key))
                 return MemberCache[key];
 

@@ -123,11 +123,11 @@ namespace Velvero {
                 Socket.NoDelay = true;
 
                 if (Server) {
-                    Socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.DontLinger, new LingerOption(true, 3));
+                    Socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Linger, new LingerOption(true, 3));
                     SendFreq = SERVER_SEND_FREQ;
                 }
                 else {
-                    Socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.DontLinger, new LingerOption(true, 3));
+                    Socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.Linger, new LingerOption(true, 3));
                     SendFreq = CLIENT_SEND_FREQ;
                 }
             }
