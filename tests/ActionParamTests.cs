@@ -18,15 +18,7 @@ namespace Velvero.Tests {
         }
 
         xActionParam Step(xAction Action, string MemberName, params object[] Values) {
-            xActionParam Step = new xActionParam();
-            Step.Target = Target;
-            Step.ComponentName = "TestComponent";
-            Step.MemberName = MemberName;
-            Step.Initialize();
-            for (int i = 0; i < Values.Length; i++)
-                Step[i] = Values[i];
-            Action.Params.Add(Step);
-            return Step;
+            return TestSteps.Add(Action, Target, MemberName, Values);
         }
 
         List<string> MemberNames(GameObject Target, int ComponentNameIndex) {
