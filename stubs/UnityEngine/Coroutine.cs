@@ -32,12 +32,15 @@ namespace UnityEngine {
             return true;
         }
 
+        // Whatever it waits for, a coroutine goes on in a later frame than the one it yielded in.
         internal bool Ready() {
+            if (StandIn.FrameCount == Frame)
+                return false;
             if (Wait is WaitForSeconds)
                 return Time.time >= Until;
             if (Wait is WWW)
                 return ((WWW)Wait).isDone;
-            return StandIn.FrameCount > Frame;
+            return true;
         }
     }
 }
