@@ -21,11 +21,10 @@ namespace Velvero.Tests {
             return TestSteps.Add(Action, Target, MemberName, Values);
         }
 
-        List<string> MemberNames(GameObject Target, int ComponentNameIndex) {
+        List<string> MemberNames(GameObject Target) {
             xActionParam Step = new xActionParam();
             Step.Target = Target;
             Step.ComponentName = "TestComponent";
-            Step.ComponentNameIndex = ComponentNameIndex;
             return Step.GetMemberInfos().Select(Info => Info.Name).ToList();
         }
 
@@ -59,10 +58,10 @@ namespace Velvero.Tests {
         [Fact]
         public void MemberListLeavesOutLifecycleAndUnsupportedMethodsAndCountsTheNamedTypeOnly() {
             TestComponent Second = Target.AddComponent<TestComponent>();
-            GameObject Other = new GameObject("Other");
-            Other.AddComponent<Other.TestComponent>();
+            GameObject Elsewhere = new GameObject("Elsewhere");
+            Elsewhere.AddComponent<Other.TestComponent>();
 
-            List<string> Names = MemberNames(Target, 0);
+            List<string> Names = MemberNames(Target);
 
             Assert.Contains("TestComponent/Echo/(String)", Names);
             Assert.Contains("TestComponent/Text", Names);
@@ -76,7 +75,7 @@ namespace Velvero.Tests {
             Step.GetMemberInfos();
             Assert.Same(Second, Step.Component);
             // A type of the same short name in another namespace keeps its own members.
-            Assert.Contains("TestComponent/Other/(null)", MemberNames(Other, 0));
+            Assert.Contains("TestComponent/Other/(null)", MemberNames(Elsewhere));
         }
 
         [Fact]
