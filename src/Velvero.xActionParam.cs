@@ -53,6 +53,7 @@ namespace Velvero {
             this.Active = AParam.Active;
             this.Target = AParam.Target;
             this.ComponentName = AParam.ComponentName;
+            this.ComponentNameIndex = AParam.ComponentNameIndex;
             this.MemberName = AParam.MemberName;
             this.Delay = AParam.Delay;
             this.Condition = AParam.Condition;
@@ -587,7 +588,7 @@ namespace Velvero {
         }
 
         /// <summary>
-        /// Finish is started after the try block, so the next step runs whether this one was
+        /// Finish is started in the finally block, so the next step runs whether this one was
         /// skipped by its condition, failed or succeeded.
         /// </summary>
         void DoAction(xAction Action) {
@@ -688,9 +689,10 @@ namespace Velvero {
             }catch(Exception e) {
                 // An exception is logged at Release level, so it shows up in every build.
                 xDebug.Log(xDebug.eLogLevel.Release, xUnityTag.FontColor("Exception : " + e.Message, "#ff0000ff"));
+            }finally {
+                if(this.Finish != null)
+                    this.Finish.OnAction(Finish.Type);
             }
-            if(this.Finish != null)
-                this.Finish.OnAction(Finish.Type);
         }
 
     }

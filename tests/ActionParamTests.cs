@@ -74,6 +74,9 @@ namespace Velvero.Tests {
             Step.ComponentNameIndex = 1;
             Step.GetMemberInfos();
             Assert.Same(Second, Step.Component);
+            xActionParam Copy = new xActionParam(Step);
+            Copy.GetMemberInfos();
+            Assert.Same(Second, Copy.Component);
             // A type of the same short name in another namespace keeps its own members.
             Assert.Contains("TestComponent/Other/(null)", MemberNames(Elsewhere));
         }
@@ -124,6 +127,13 @@ namespace Velvero.Tests {
             Action.OnAction(xAction.eType.None);
             Assert.Null(First.Return);
             Assert.Equal(1, Component.Calls);
+
+            // A step skipped by its condition still starts Finish.
+            First.Active = true;
+            First.Condition = 5;
+            Action.OnAction(xAction.eType.None);
+            Assert.Null(First.Return);
+            Assert.Equal(2, Component.Calls);
         }
 
         [Fact]
