@@ -117,7 +117,7 @@ namespace Velvero {
             set { this.SetParam(Index, value); }
         }
 
-        static Comparison<xMemberInfo> c = new Comparison<xMemberInfo>(
+        static Comparison<xMemberInfo> CompareByName = new Comparison<xMemberInfo>(
             delegate(xMemberInfo x, xMemberInfo y) {
                 return x.Name.CompareTo(y.Name);
             });
@@ -403,7 +403,7 @@ namespace Velvero {
             }
             // Sorting by the display name gives the list a stable order. Lookups match by name,
             // not by position.
-            xMemberInfos.Sort(c);
+            xMemberInfos.Sort(CompareByName);
             MemberCache[key] = xMemberInfos;
             return xMemberInfos;
         }
@@ -578,11 +578,11 @@ namespace Velvero {
             } else {
                 // Delayed steps run as coroutines on the manager, so Delay is in seconds of scaled
                 // game time.
-                xActionManager.Instance.StartCoroutine(OnDealyAction(Action));
+                xActionManager.Instance.StartCoroutine(OnDelayAction(Action));
             }
         }
 
-        IEnumerator OnDealyAction(xAction Action) {
+        IEnumerator OnDelayAction(xAction Action) {
             yield return new WaitForSeconds(Delay);
             this.DoAction(Action);
         }
@@ -657,32 +657,32 @@ namespace Velvero {
                             }
                         }
                         if(this.Component == null) {
-                            Type iType = this.Target.GetType();
+                            Type TargetType = this.Target.GetType();
                             // The overload is found by exact parameter types, so the argument
                             // types must match the parameter types exactly or Invoke fails.
-                            this.Return = iType.GetMethod(MemberName[1], types).Invoke(this.Target, Params);
+                            this.Return = TargetType.GetMethod(MemberName[1], types).Invoke(this.Target, Params);
                             xDebug.Log(xDebug.eLogLevel.DebugNormal,
                                 xUnityTag.FontColor(string.Format("ACTION : {0}/{1}/{2} ⇒ {3}/{4}( {{{5}}} ) ⇒ {6}", Action.name, Action.Title, this.Title, this.Target.name, MemberName[1], xSerialize<object>.ToString(Params), xSerialize<object>.ToString(this.Return)), "#ffa500ff"));
                         } else {
-                            Type dType = this.Component.GetType();
-                            this.Return = dType.GetMethod(MemberName[1], types).Invoke(this.Component, Params);
+                            Type ComponentType = this.Component.GetType();
+                            this.Return = ComponentType.GetMethod(MemberName[1], types).Invoke(this.Component, Params);
                             xDebug.Log(xDebug.eLogLevel.DebugNormal,
-                                xUnityTag.FontColor(string.Format("ACTION : {0}/{1}/{2} ⇒ {3}/{4}/{5}( {{{6}}} ) ⇒ {7}", Action.name, Action.Title, this.Title, this.Target.name, dType.Name, MemberName[1], xSerialize<object>.ToString(Params), xSerialize<object>.ToString(this.Return)), "#ffa500ff"));
+                                xUnityTag.FontColor(string.Format("ACTION : {0}/{1}/{2} ⇒ {3}/{4}/{5}( {{{6}}} ) ⇒ {7}", Action.name, Action.Title, this.Title, this.Target.name, ComponentType.Name, MemberName[1], xSerialize<object>.ToString(Params), xSerialize<object>.ToString(this.Return)), "#ffa500ff"));
                         }
                     } else if(xMemberInfo.Info.MemberType == MemberTypes.Field) {
                         // A field is set from the stored value at index 0. Links are not applied
                         // to fields, and Return stays null.
                         object Param = this.GetParam(0);
                         if(this.Component == null) {
-                            Type iType = this.Target.GetType();
-                            iType.GetField(MemberName[1]).SetValue(this.Target, Param);
+                            Type TargetType = this.Target.GetType();
+                            TargetType.GetField(MemberName[1]).SetValue(this.Target, Param);
                             xDebug.Log(xDebug.eLogLevel.DebugNormal,
                                 xUnityTag.FontColor(string.Format("ACTION : {0}/{1}/{2} ⇒ {3}/{4}={5}", Action.name, Action.Title, this.Title, this.Target.name, MemberName[1], xSerialize<object>.ToString(Param)), "#ffa500ff"));
                         } else {
-                            Type dType = this.Component.GetType();
-                            dType.GetField(MemberName[1]).SetValue(this.Component, Param);
+                            Type ComponentType = this.Component.GetType();
+                            ComponentType.GetField(MemberName[1]).SetValue(this.Component, Param);
                             xDebug.Log(xDebug.eLogLevel.DebugNormal,
-                                xUnityTag.FontColor(string.Format("ACTION : {0}/{1}/{2} ⇒ {3}/{4}/{5}={6}", Action.name, Action.Title, this.Title, this.Target.name, dType.Name, MemberName[1], xSerialize<object>.ToString(Param)), "#ffa500ff"));
+                                xUnityTag.FontColor(string.Format("ACTION : {0}/{1}/{2} ⇒ {3}/{4}/{5}={6}", Action.name, Action.Title, this.Title, this.Target.name, ComponentType.Name, MemberName[1], xSerialize<object>.ToString(Param)), "#ffa500ff"));
                         }
                     }
                 }
