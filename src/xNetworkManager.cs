@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Velvero;
 
 namespace Velvero
 {
@@ -35,7 +34,7 @@ namespace Velvero
                 _State = value;
                 if (RequestingDlg != null) {
                     // The busy dialog shows for every state except Idle, including Timeout.
-                    RequestingDlg.Visible = (_State == (int)xNetworkState.Idle ? false : true);
+                    RequestingDlg.Visible = (_State != (int)xNetworkState.Idle);
                 }
             }
         }
@@ -78,8 +77,8 @@ namespace Velvero
         /// <summary>
         /// get remote method by controller name and method name.
         /// </summary>
-        public xRemoteMethod GetMethod(string ControllName, string MethodName) {
-            return Methods[ControllName, MethodName];
+        public xRemoteMethod GetMethod(string ControllerName, string MethodName) {
+            return Methods[ControllerName, MethodName];
         }
 
         private int PacketCount;
@@ -130,7 +129,7 @@ namespace Velvero
                 }
             }
 
-            // initialze settings.
+            // initialize settings.
             State = (int)xNetworkState.Idle;
             if (ReconnectDlg != null) {
                 ReconnectDlg.Visible = false;
