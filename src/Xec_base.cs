@@ -1,9 +1,6 @@
 using System;
-using System.Timers;
 using System.Text;
-using System.Security.Cryptography;
 using System.Net.Sockets;
-using System.Reflection.Emit;
 
 namespace Velvero {
     //---------------------------------------------------------//

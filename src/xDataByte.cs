@@ -44,7 +44,7 @@ namespace Velvero {
         public static implicit operator byte(xDataByte Data)
         {
             // A null wrapper converts to 0 rather than throwing.
-            return (Data == null) ? (byte)0 : (byte)Data.Value;
+            return (Data == null) ? (byte)0 : Data.Value;
         }
     }
 

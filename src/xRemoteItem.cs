@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
-using System.Security.Cryptography;
 using System.Xml.Serialization;
-using Velvero;
 
 /// <summary>
 /// xRemotexxx -> Server Message Field
@@ -70,10 +68,10 @@ namespace Velvero
             }
             // The keys must match the field names in the server reply exactly. Each value is cast
             // to string before it is converted.
-            this.Type  = (xXorInt)xConvert.ToInt32((string)Item["ITEM_TYPE"], 0);
-            this.ID    = (xXorInt)xConvert.ToInt32((string)Item["ITEM_ID"], 0);
-            this.Attr  = (xXorInt)xConvert.ToInt32((string)Item["ITEM_ATTR"], 0);
-            this.Count = (xXorLong)xConvert.ToInt64((string)Item["ITEM_CNT"], 0);
+            this.Type  = xConvert.ToInt32((string)Item["ITEM_TYPE"], 0);
+            this.ID    = xConvert.ToInt32((string)Item["ITEM_ID"], 0);
+            this.Attr  = xConvert.ToInt32((string)Item["ITEM_ATTR"], 0);
+            this.Count = xConvert.ToInt64((string)Item["ITEM_CNT"], 0);
         }
 
         /// <summary>
